@@ -89,7 +89,7 @@ namespace UnityEngine
 			T component = new T();
 			foreach (FieldInfo field in typeof(T).GetFields()) {
 				Type type = field.FieldType;
-				if (type.IsClass && type.IsSerializable && !typeof(Object).IsAssignableFrom(type) && type.GetConstructor(Type.EmptyTypes) != null)
+				if (type.IsClass && type.IsDefined(typeof(SerializableAttribute), false) && !typeof(Object).IsAssignableFrom(type) && type.GetConstructor(Type.EmptyTypes) != null)
 					field.SetValue(component, Activator.CreateInstance(type));
 			}
 			component.gameObject = this;
