@@ -225,7 +225,7 @@ namespace UnityEngine
 
 	public class AsyncOperation
 	{
-		public int level;
+		internal int level;
 		public float progress;
 
 		public bool isDone { get { return progress >= 1f; } }
