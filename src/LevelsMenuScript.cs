@@ -35,8 +35,8 @@ public class LevelsMenuScript : MonoBehaviour
 		level19Texture,
 		level20Texture;
 		
-	private	float w = Screen.width;
-	private	float h = Screen.height;
+	private	float w;
+	private	float h;
 	
 	public Rect backgroundScreenPos1;
 
@@ -193,7 +193,7 @@ public class LevelsMenuScript : MonoBehaviour
 		}
 		
 		if(GUI.Button(new Rect(GetWidth(40),GetHeight(350),GetWidth(60),GetHeight(70)),string.Empty, backButtonStyle))
-		Application.LoadLevel("main manu");
+		Application.LoadLevel("MainMenu");
 		
 	}
 	

@@ -108,7 +108,7 @@ public class LevelsMenuTests
 	{
 		Open();
 		Engine.Frame((50, 360));
-		Assert.Contains("load scene main manu", Engine.log);
+		Assert.Contains("load scene MainMenu", Engine.log);
 
 		Open();
 		Engine.Frame(null, KeyCode.Escape);
