@@ -35,8 +35,8 @@ public class LevelsMenuScript : MonoBehaviour
 		level19Texture,
 		level20Texture;
 		
-	private	float w;
-	private	float h;
+	private	float screenWidth;
+	private	float screenHeight;
 	
 	public Rect backgroundScreenPos1;
 
@@ -146,8 +146,8 @@ public class LevelsMenuScript : MonoBehaviour
 		backgroundScreenPos1 = new Rect(0,0,GetWidth(800),GetHeight(480));
 		
 		Screen.orientation = ScreenOrientation.Landscape;
-		w = Screen.width;
-		h = Screen.height;
+		screenWidth = Screen.width;
+		screenHeight = Screen.height;
 		
 		// Level 1 is unlocked on every open, so at least one level can always be played.
 		PlayerPrefs.SetInt("LockedLevel1",1);
@@ -199,9 +199,9 @@ public class LevelsMenuScript : MonoBehaviour
 	
 
 	
-	public void createLevelItem(int level,float x, float y, float w, float h, GUIStyle lvltextur) {
+	public void createLevelItem(int level,float x, float y, float w, float h, GUIStyle levelStyle) {
 		// Saved score for this level; a missing key reads as 0 and shows three empty stars.
-		int StarCount=PlayerPrefs.GetInt("level"+level);
+		int starCount=PlayerPrefs.GetInt("level"+level);
 		bool isLocked;
 		// A missing key reads as 0, so every level counts as locked until some code stores a
 		// nonzero value for it.
@@ -219,7 +219,7 @@ public class LevelsMenuScript : MonoBehaviour
 		
 		// GUI.Button comes first, so the button is drawn and takes clicks even when the level is
 		// locked; the lock check only decides whether the level starts.
-		if( GUI.Button(r,string.Empty, lvltextur) && !isLocked)
+		if( GUI.Button(r,string.Empty, levelStyle) && !isLocked)
 		{
 			
 			StartCoroutine(Load());
@@ -235,7 +235,7 @@ public class LevelsMenuScript : MonoBehaviour
 		if(!isLocked){
 		// Bands: 50 and up gives three stars, 30 to 49 two, 10 to 29 one, below 10 none. Each band
 		// draws all three slots, so a row is always full.
-		if(StarCount>=50)
+		if(starCount>=50)
 		{
 		// The star row sits 150 design pixels below the item, whatever its height.
 		GUI.DrawTexture(new Rect(x+GetWidth(3),y+GetHeight(150),GetWidth(30),GetHeight(30)),StarActiveTexture);
@@ -243,21 +243,21 @@ public class LevelsMenuScript : MonoBehaviour
 		GUI.DrawTexture(new Rect(x+GetWidth(63),y+GetHeight(150),GetWidth(30),GetHeight(30)),StarActiveTexture);
 		}
 		
-		if(StarCount>=30 && StarCount<50)
+		if(starCount>=30 && starCount<50)
 		{
 		GUI.DrawTexture(new Rect(x+GetWidth(3),y+GetHeight(150),GetWidth(30),GetHeight(30)),StarActiveTexture);
 		GUI.DrawTexture(new Rect(x+GetWidth(33),y+GetHeight(150),GetWidth(30),GetHeight(30)),StarActiveTexture);
 		GUI.DrawTexture(new Rect(x+GetWidth(63),y+GetHeight(150),GetWidth(30),GetHeight(30)),StarTexture);
 		}
 		
-		if(StarCount>=10 && StarCount<30)
+		if(starCount>=10 && starCount<30)
 		{
 		GUI.DrawTexture(new Rect(x+GetWidth(3),y+GetHeight(150),GetWidth(30),GetHeight(30)),StarActiveTexture);
 		GUI.DrawTexture(new Rect(x+GetWidth(33),y+GetHeight(150),GetWidth(30),GetHeight(30)),StarTexture);
 		GUI.DrawTexture(new Rect(x+GetWidth(63),y+GetHeight(150),GetWidth(30),GetHeight(30)),StarTexture);
 		}
 		
-		if(StarCount<10)
+		if(starCount<10)
 		{
 		GUI.DrawTexture(new Rect(x+GetWidth(3),y+GetHeight(150),GetWidth(30),GetHeight(30)),StarTexture);
 		GUI.DrawTexture(new Rect(x+GetWidth(33),y+GetHeight(150),GetWidth(30),GetHeight(30)),StarTexture);
@@ -333,8 +333,8 @@ public class LevelsMenuScript : MonoBehaviour
     {
         // Integer math truncates the percentage to a whole number before scaling. Example: 90
         // gives 90*100/480 = 18, so on a 1080-pixel-high screen it returns 1080*18/100 = 194.
-        int h_v = (value * 100) / 480;
-        return (int)Screen.height * h_v / 100;
+        int heightPercent = (value * 100) / 480;
+        return (int)Screen.height * heightPercent / 100;
     }
     
     
@@ -342,8 +342,8 @@ public class LevelsMenuScript : MonoBehaviour
     {
         // Scales from an 800-wide design layout, keeping the fraction. Example: 60 gives 7.5, so
         // on a 1920-wide screen it returns 1920*7.5/100 = 144.
-        float w_v = (value * 100) / 800;
-        return (int)(Screen.width * w_v / 100);
+        float widthPercent = (value * 100) / 800;
+        return (int)(Screen.width * widthPercent / 100);
     }
     
     public	 IEnumerator Load()
