@@ -212,8 +212,6 @@ public class LevelsMenuScript : MonoBehaviour
 		
 		
 		Rect r = new Rect(x,y,w,h);
-		int xsize = (int) r.width;
-		int ysize = (int) r.height;
 		
 		
 		
@@ -334,7 +332,7 @@ public class LevelsMenuScript : MonoBehaviour
         // Integer math truncates the percentage to a whole number before scaling. Example: 90
         // gives 90*100/480 = 18, so on a 1080-pixel-high screen it returns 1080*18/100 = 194.
         int heightPercent = (value * 100) / 480;
-        return (int)Screen.height * heightPercent / 100;
+        return Screen.height * heightPercent / 100;
     }
     
     
